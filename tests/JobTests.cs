@@ -124,4 +124,252 @@ public class JobTests : IDisposable
         Assert.True(Find("GameOver").activeSelf);
         Assert.True(Find("Restart").GetComponent<Button>().enabled);
     }
+
+    [Fact]
+    public void J7_ShotPowerUpFiresOneWaterShotThatKillsTheSnake()
+    {
+        Play("right 1.5");
+        Assert.True(Lit("image_shot"));
+        Play("right 0.4", "press X");
+        Assert.True(Find("Water").rigidbody2D.velocity.x > 0);
+        Play("wait 1.5");
+        Assert.False(Lit("image_shot"));
+        Assert.Equal(1, Played("SnakeDie"));
+        Assert.Null(Find("Snake"));
+        Assert.Null(Find("Water")); // off screen
+    }
+
+    [Fact]
+    public void J8_BombPushesDownAndKillsTheEnemiesOnScreenOnLanding()
+    {
+        Teleport(10.5f);
+        Play("right 0.4", "press Space", "wait 0.3", "press Z");
+        Assert.True(Player.rigidbody2D.velocity.y < -20);
+        Assert.NotNull(Find("Snake"));
+        Play("wait 0.3");
+        Assert.False(Lit("image_bomb"));
+        Assert.Null(Find("Snake"));
+        Assert.NotNull(Find("Monkey")); // off screen
+    }
+
+    [Fact]
+    public void J9_CheckpointIsWhereRestartStarts()
+    {
+        Play("right 1.8");
+        Assert.Equal(9, PlayerPrefs.GetFloat("PX"));
+        Assert.Equal("CheckpointGetUp", Find("CheckPoint").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal(1, Played("Checkpoint"));
+        Teleport(65, 2);
+        Play("wait 1", "click Restart");
+        Assert.Equal(new Vector3(9, 0.5f), Position);
+        Assert.Equal("2", Hud("Credits"));
+    }
+
+    [Fact]
+    public void J10_SnakeTurnsAtWallsAndEnemiesAndDiesFromAbove()
+    {
+        var rock = new GameObject("Rock") { tag = "Enemy" };
+        rock.AddComponent<BoxCollider2D>();
+        rock.transform.position = new Vector3(19, 0.5f);
+        var mesh = Find("SnakeMesh").transform;
+        Play("wait 1");
+        Assert.Equal(-1, mesh.localScale.x);
+        Play("wait 2.5");
+        Assert.Equal(1, mesh.localScale.x);
+        Teleport(Find("Snake").transform.position.x - 0.4f, 2.2f);
+        Play("wait 0.4");
+        Assert.Equal(1, mesh.GetComponent<Animator>().GetInteger("Kill"));
+        Assert.Equal(1, Played("SnakeDie"));
+        Play("wait 0.5");
+        Assert.Null(Find("Snake"));
+        Assert.Equal(3, Hearts); // a killed enemy does no harm
+    }
+
+    [Fact]
+    public void J11_MonkeyThrowsBananasAtThePlayerAndDiesWhenTouched()
+    {
+        Teleport(30);
+        Play("wait 0.1");
+        var animator = Find("MonkeyMesh").GetComponent<Animator>();
+        Assert.Equal(1, animator.GetInteger("Attack"));
+        Play("wait 1");
+        var banana = Find("BananaShot");
+        Assert.Equal(6, banana.rigidbody2D.velocity.magnitude, 2);
+        Assert.True(banana.rigidbody2D.velocity.x < 0);
+        Play("wait 1");
+        Assert.Equal(2, Hearts);
+        Assert.Equal(1, banana.GetComponent<Animator>().GetInteger("Banana"));
+        Play("wait 0.3");
+        Assert.False(banana);
+        Teleport(40);
+        Play("wait 0.1");
+        Assert.Equal(-1, Find("MonkeyMesh").transform.localScale.x);
+        Teleport(36, 3);
+        Play("wait 0.1");
+        Assert.Null(Find("Monkey"));
+        Assert.Equal(1, Played("MonkeyDie"));
+    }
+
+    [Fact]
+    public void J12_TrapBallsAndTheHoleEndTheGame()
+    {
+        foreach (var start in new[] { 54f, 67f }) // a BallSpawn, then a Spawnner
+        {
+            Load(1);
+            Teleport(start);
+            Play("right 1.5");
+            Assert.False(Player.activeSelf);
+            Assert.True(Find("GameOver").activeSelf);
+        }
+    }
+
+    [Fact]
+    public void J13_PlatformsCarryThePlayerOrFall()
+    {
+        Teleport(44, 3);
+        Play("wait 0.5");
+        Assert.Equal("Platform", Player.transform.parent.name);
+        Assert.Equal(1, Find("Platform").GetComponent<Animator>().GetInteger("Movement"));
+        Play("right 0.5");
+        Assert.Null(Player.transform.parent);
+        Teleport(50, 3);
+        Play("wait 0.5");
+        Assert.Equal(1, Find("PlatformDown").GetComponent<Animator>().GetInteger("Shake"));
+        Play("wait 1.5");
+        Assert.Null(Find("PlatformDown"));
+        Play("wait 0.5");
+        Assert.Equal(0.5f, Position.y, 2);
+    }
+
+    [Fact]
+    public void J14_OwlStopsThePlayerAndTalks()
+    {
+        Play("left 1.2");
+        var stopped = Position;
+        Play("left 0.5");
+        Assert.Equal(stopped, Position);
+        Play("wait 7");
+        Assert.True(Find("BallonSpeech").activeSelf);
+        Play("wait 4.8");
+        Assert.StartsWith("ajudar", Hud("Text")); // cleared at a marker word
+        Play("wait 60");
+        Assert.False(Find("Text").activeSelf);
+        Play("left 0.2");
+        Assert.True(Position.x < stopped.x);
+    }
+
+    [Fact]
+    public void J15_CameraKeepsThePlayerAtItsPlace()
+    {
+        Play("right 1");
+        var view = Camera.main.WorldToViewportPoint(Position);
+        Assert.Equal(0.5f, view.x, 2);
+        Assert.Equal(0.4f, view.y, 2);
+    }
+
+    [Fact]
+    public void J16_TitleCharacterWalksOnTheVerticalAxis()
+    {
+        Load(0);
+        var animator = Find("Ornitorrinco").GetComponent<Animator>();
+        Play("down 0.1");
+        Assert.Equal(1, animator.GetInteger("Walk"));
+        Play("up 0.1");
+        Assert.Equal(0, animator.GetInteger("Walk"));
+    }
+
+    [Fact]
+    public void J17_TestPlayerPlaysWithoutSoundsOrGameOver()
+    {
+        Scenes.Register(true);
+        Load(1);
+        Play("right 2.5");
+        Assert.Equal(3, PlayerOrnitorrincoBehaviour.Coins);
+        Assert.Null(Find("CheckPoint"));
+        Assert.Equal(9, PlayerPrefs.GetFloat("PX"));
+        Play("press Space", "wait 0.3", "press Z");
+        Assert.True(Player.rigidbody2D.velocity.y < -20);
+        PlayerOrnitorrincoBehaviour.Life = 1;
+        Teleport(19);
+        Play("wait 1");
+        Assert.Equal(0, PlayerOrnitorrincoBehaviour.Life);
+        Assert.Equal(2, PlayerOrnitorrincoBehaviour.Credits);
+        Assert.True(Player.activeSelf);
+        Assert.False(Find("GameOver").activeSelf);
+        Assert.Empty(Engine.sounds);
+        Play("press X");
+        Assert.NotNull(Find("Water"));
+    }
+
+    [Fact]
+    public void TheHundredthCoinGivesACredit()
+    {
+        PlayerBehaviour.Coins = 99;
+        Play("right 0.3");
+        Assert.Equal("0", Hud("Coins"));
+        Assert.Equal("4", Hud("Credits"));
+    }
+
+    [Fact]
+    public void APowerUpIsRefusedWhileOneOfItsKindIsHeld()
+    {
+        UnityEngine.Object.Instantiate(Find("PowerUpShot"), new Vector3(7, 0.5f), Quaternion.identity);
+        Play("right 1.5");
+        Assert.Equal(1, Played("PowerUp"));
+        Assert.Single(Resources.FindObjectsOfTypeAll<GameObject>(), g => g.name == "PowerUpShot" && g.activeSelf);
+    }
+
+    [Fact]
+    public void XAndZDoNothingWithoutTheirPowerUp()
+    {
+        Play("press X", "press Space", "wait 0.2", "press Z");
+        Assert.Null(Find("Water"));
+        Assert.True(Player.rigidbody2D.velocity.y > 0);
+    }
+
+    [Fact]
+    public void AtMinusOneCreditsRestartIsDisabledAndTheHudShowsZero()
+    {
+        PlayerPrefs.SetInt("Credits", 0);
+        Teleport(65, 2);
+        Play("wait 1");
+        Assert.Equal(-1, PlayerBehaviour.Credits);
+        Assert.Equal("0", Hud("Credits"));
+        Assert.Equal("Restart is disabled", Host.Run("click Restart"));
+        Assert.False(Player.activeSelf);
+    }
+
+    [Fact]
+    public void NewGameForgetsTheCheckpointAndTheCreditsLost()
+    {
+        Play("right 1.8");
+        Teleport(65, 2);
+        Play("wait 1", "click New game");
+        Assert.Equal(new Vector3(0, 0.5f), Position);
+        Assert.Equal("3", Hud("Credits"));
+    }
+
+    [Fact]
+    public void TheShotVanishesOnTheFloor()
+    {
+        Teleport(6);
+        Play("wait 0.1");
+        Teleport(80);
+        Play("press X", "wait 0.5");
+        Assert.Null(Find("Water")); // the wall at 83.5 is in view
+    }
+
+    [Fact]
+    public void ABananaThatMissesStopsOnTheFloorAndGoesOffScreen()
+    {
+        Teleport(30);
+        Play("wait 1.1");
+        Teleport(27.5f);
+        Play("wait 1.5");
+        var banana = Find("BananaShot");
+        Assert.Equal(Vector2.zero, banana.rigidbody2D.velocity);
+        Assert.Equal(2, banana.GetComponent<Animator>().GetInteger("Banana"));
+        Play("left 2");
+        Assert.False(banana);
+    }
 }
