@@ -15,7 +15,8 @@ namespace UnityEngine
         public static readonly List<(string name, Action build)> levels = new List<(string, Action)>();
         public static readonly List<string> sounds = new List<string>();
         public static bool quit;
-        public static int frame, loads;
+        public static int loads;
+        internal static int frame;
 
         internal static readonly HashSet<GameObject> destroying = new HashSet<GameObject>();
         internal static int? pendingLevel;
