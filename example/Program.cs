@@ -93,7 +93,7 @@ public static class Host
         if (Engine.sounds.Count > 0)
             events.Add("sounds: " + string.Join(", ", Engine.sounds.GroupBy(s => s).Select(s => s.Count() > 1 ? $"{s.Key} x{s.Count()}" : s.Key)));
         Engine.sounds.Clear();
-        var gone = seen.Where(g => seenLoads == Engine.loads && (!g || !g.activeInHierarchy)).Select(g => g.name + (g ? " hidden" : " destroyed"));
+        var gone = seen.Where(g => seenLoads == Engine.loads && (!g || !g.activeSelf)).Select(g => g.name + (g ? " hidden" : " destroyed"));
         if (gone.Any()) events.Add("gone: " + string.Join(", ", gone));
         seen = Engine.objects.Where(g => g.activeInHierarchy).ToList();
         seenLoads = Engine.loads;

@@ -62,7 +62,6 @@ namespace UnityEngine
             if (pendingLevel is int level)
             {
                 foreach (var g in objects.ToList()) Remove(g);
-                destroying.Clear();
                 routines.Clear();
                 Physics2D.touching.Clear();
                 pendingLevel = null;
