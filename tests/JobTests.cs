@@ -48,6 +48,16 @@ public class JobTests : IDisposable
     static void Teleport(float x, float y = 0.5f) => Player.transform.position = new Vector3(x, y);
     static int Hearts => new[] { "Life01", "Life02", "Life03" }.Count(h => Find(h).activeSelf);
 
+    // Running right, Space in the last frame that the feet are over the floor's edge at the hole (64).
+    static void JumpOffTheEdge()
+    {
+        Teleport(64.15f);
+        Input.axes["Horizontal"] = 1;
+        Input.keysDown.Add(KeyCode.Space);
+        Engine.Frame();
+        Input.axes.Clear();
+    }
+
     [Fact]
     public void J1_TitleMenuAndGameOverButtons()
     {
@@ -89,6 +99,9 @@ public class JobTests : IDisposable
         Play("wait 3");
         Assert.False(Find("JumpSmoke").activeSelf);
         Assert.Equal(0.5f, Position.y, 2);
+        JumpOffTheEdge();
+        Play("wait 0.2", "press Space");
+        Assert.Equal(4, Played("Jump")); // the jump from the floor leaves the one in the air
     }
 
     [Fact]
@@ -287,8 +300,6 @@ public class JobTests : IDisposable
         Assert.Equal(3, PlayerOrnitorrincoBehaviour.Coins);
         Assert.Null(Find("CheckPoint"));
         Assert.Equal(9, PlayerPrefs.GetFloat("PX"));
-        Play("press Space", "wait 0.3", "press Z");
-        Assert.True(Player.rigidbody2D.velocity.y < -20);
         PlayerOrnitorrincoBehaviour.Life = 1;
         Teleport(19);
         Play("wait 1");
@@ -297,8 +308,17 @@ public class JobTests : IDisposable
         Assert.True(Player.activeSelf);
         Assert.False(Find("GameOver").activeSelf);
         Assert.Empty(Engine.sounds);
+        Play("wait 8");
+        Assert.Equal(2, PlayerOrnitorrincoBehaviour.Credits); // hit again at 0 lives: the credit went once
+        Play("press Space", "wait 0.3", "press Z");
+        Assert.True(Player.rigidbody2D.velocity.y < -20);
         Play("press X");
         Assert.NotNull(Find("Water"));
+        JumpOffTheEdge();
+        Play("wait 0.2");
+        float falling = Player.rigidbody2D.velocity.y;
+        Play("press Space");
+        Assert.True(Player.rigidbody2D.velocity.y > falling + 5);
     }
 
     [Fact]

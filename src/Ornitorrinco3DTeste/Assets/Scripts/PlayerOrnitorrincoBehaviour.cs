@@ -48,8 +48,9 @@ public class PlayerOrnitorrincoBehaviour : MonoBehaviour
         get { return _life; }
         set
         {
+            var wasAlive = _life > 0;
             _life = Mathf.Clamp(value, 0, 3);
-            if (_life == 0)
+            if (_life == 0 && wasAlive)
             {
                 Credits--;
             }
@@ -144,8 +145,6 @@ public class PlayerOrnitorrincoBehaviour : MonoBehaviour
                 _animator.SetInteger("Player", 2);
 
                 
-                _onTheFloor = false;
-
                 // Jump
                 rigidbody2D.AddForce(new Vector2(0, JumpForce));
                 // Is there no double jump available?
@@ -155,6 +154,7 @@ public class PlayerOrnitorrincoBehaviour : MonoBehaviour
                     _animator.SetInteger("Player", 2);
 
                 }
+                _onTheFloor = false;
             }
         }
 

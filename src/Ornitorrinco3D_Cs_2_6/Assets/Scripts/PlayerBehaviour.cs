@@ -154,8 +154,6 @@ public class PlayerBehaviour : MonoBehaviour {
                 _animator.SetInteger("Player", 2);
 
 
-                _onTheFloor = false;
-
                 // Jump
                 rigidbody2D.AddForce(new Vector2(0, JumpForce));
                 // Is there no double jump available?
@@ -164,6 +162,7 @@ public class PlayerBehaviour : MonoBehaviour {
                     _doubleJump = true;
                     
                 }
+                _onTheFloor = false;
             }
         }
 
