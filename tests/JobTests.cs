@@ -59,7 +59,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J1_TitleMenuAndGameOverButtons()
+    public void TitleMenuAndGameOverButtons()
     {
         Load(0);
         Play("click Start");
@@ -73,7 +73,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J2_WalkAtSpeedFacingTheWay()
+    public void WalkAtSpeedFacingTheWay()
     {
         Play("right 1");
         Assert.Equal(5, Position.x, 1);
@@ -86,7 +86,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J3_JumpOnceOnTheFloorAndOnceInTheAirOnly()
+    public void JumpOnceOnTheFloorAndOnceInTheAirOnly()
     {
         Play("press Space");
         Assert.True(Find("JumpSmoke").activeSelf);
@@ -105,7 +105,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J4_CoinsAreCountedHiddenAndShown()
+    public void CoinsAreCountedHiddenAndShown()
     {
         Play("right 0.9");
         Assert.Equal("3", Hud("Coins"));
@@ -114,7 +114,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J5_AnEnemyTakesALifeThenInvincibilityBlinks()
+    public void AnEnemyTakesALifeThenInvincibilityBlinks()
     {
         Teleport(19);
         Play("wait 1");
@@ -127,7 +127,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J6_GameOverAtNoLives()
+    public void GameOverAtNoLives()
     {
         Teleport(65, 2);
         Play("wait 1");
@@ -139,7 +139,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J7_ShotPowerUpFiresOneWaterShotThatKillsTheSnake()
+    public void ShotPowerUpFiresOneWaterShotThatKillsTheSnake()
     {
         Play("right 1.5");
         Assert.True(Lit("image_shot"));
@@ -153,7 +153,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J8_BombPushesDownAndKillsTheEnemiesOnScreenOnLanding()
+    public void BombPushesDownAndKillsTheEnemiesOnScreenOnLanding()
     {
         Teleport(10.5f);
         Play("right 0.4", "press Space", "wait 0.3", "press Z");
@@ -166,7 +166,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J9_CheckpointIsWhereRestartStarts()
+    public void CheckpointIsWhereRestartStarts()
     {
         Play("right 1.8");
         Assert.Equal(9, PlayerPrefs.GetFloat("PX"));
@@ -179,7 +179,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J10_SnakeTurnsAtWallsAndEnemiesAndDiesFromAbove()
+    public void SnakeTurnsAtWallsAndEnemiesAndDiesFromAbove()
     {
         var rock = new GameObject("Rock") { tag = "Enemy" };
         rock.AddComponent<BoxCollider2D>();
@@ -199,7 +199,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J11_MonkeyThrowsBananasAtThePlayerAndDiesWhenTouched()
+    public void MonkeyThrowsBananasAtThePlayerAndDiesWhenTouched()
     {
         Teleport(30);
         Play("wait 0.1");
@@ -224,7 +224,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J12_TrapBallsAndTheHoleEndTheGame()
+    public void TrapBallsAndTheHoleEndTheGame()
     {
         foreach (var start in new[] { 54f, 67f }) // a BallSpawn, then a Spawnner
         {
@@ -237,7 +237,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J13_PlatformsCarryThePlayerOrFall()
+    public void PlatformsCarryThePlayerOrFall()
     {
         Teleport(44, 3);
         Play("wait 0.5");
@@ -255,7 +255,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J14_OwlStopsThePlayerAndTalks()
+    public void OwlStopsThePlayerAndTalks()
     {
         Play("left 1.2");
         var stopped = Position;
@@ -272,7 +272,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J15_CameraKeepsThePlayerAtItsPlace()
+    public void CameraKeepsThePlayerAtItsPlace()
     {
         Play("right 1");
         var view = Camera.main.WorldToViewportPoint(Position);
@@ -281,7 +281,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J16_TitleCharacterWalksOnTheVerticalAxis()
+    public void TitleCharacterWalksOnTheVerticalAxis()
     {
         Load(0);
         var animator = Find("Ornitorrinco").GetComponent<Animator>();
@@ -292,7 +292,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J17_TestPlayerPlaysWithoutSoundsOrGameOver()
+    public void TestPlayerPlaysWithoutSoundsOrGameOver()
     {
         Scenes.Register(true);
         Load(1);
