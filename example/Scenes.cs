@@ -109,7 +109,7 @@ public static class Scenes
         behaviour.ShotRate = 0.5f;
         behaviour.ShotForce = 500f;
         behaviour.InvecibilityTime = 2f;
-        behaviour.FloorLayer = (LayerMask)(1 << FloorLayer);
+        behaviour.FloorLayer = 1 << FloorLayer;
         behaviour.CheckOnTheFloor = feet.transform;
         behaviour.JumpSmoke = smoke;
         behaviour.ShineTime = 0.1f;

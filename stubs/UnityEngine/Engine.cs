@@ -84,7 +84,7 @@ namespace UnityEngine
         static void StartPending()
         {
             foreach (var behaviour in Behaviours().Where(b => !b.started).ToList())
-                if (behaviour.enabled && behaviour.gameObject.activeInHierarchy && !behaviour.started)
+                if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                 {
                     behaviour.started = true;
                     Invoke(behaviour, "Start", null);
